@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class staticscript
+{
+	public static bool goStatic;
+}
