@@ -223,6 +223,11 @@ public class pauseMenu : MonoBehaviour
 				display = false;
 				Globals.hideAds();
 			}
+			if (GUI.Button(new Rect(21f, 520f, 200f, 30f), "CONTROLS"))
+			{
+				display = false;
+				controldisplay = true;
+			}
 		}
 		if (controldisplay)
 		{
@@ -280,8 +285,12 @@ public class pauseMenu : MonoBehaviour
 		if ((bool)gameObject)
 		{
 			int playerScore = (gameObject.GetComponent(typeof(ranking)) as ranking).GetPlayerScore();
-			// Game over only shows the new experience total and does not save it to PlayerPrefs.
+			// The first pass after OnGameOver saves the new experience total that it shows.
 			int iNewExperience = m_iPreviousExperience + playerScore;
+			if (m_bUpdateStatistics)
+			{
+				PlayerPrefs.SetInt("Player XP", iNewExperience);
+			}
 			GUI.Label(scoreTextRect, string.Concat("SCORE  ", playerScore));
 			GUI.Label(highScoreTextRect, string.Concat("HIGH SCORE  ", m_iHighScore));
 			GUI.Label(experienceTextRect, string.Concat("EXPERIENCE  ", iNewExperience));
@@ -394,6 +403,7 @@ public class pauseMenu : MonoBehaviour
 			Time.timeScale = 1f;
 			loadLevel = 0;
 			Globals.hideAds();
+			onRaceOver();
 		}
 	}
 

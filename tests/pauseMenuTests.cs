@@ -95,6 +95,22 @@ public class pauseMenuTests
 	}
 
 	[Fact]
+	public void ControlsScreenSetsSteerAndSavesIt()
+	{
+		Steps("esc", "click 450 536", "click 410 195");
+		Assert.Equal(6, pauseMenu.steer);
+		Assert.Contains("slider 6 at", Shown());
+		Assert.Equal(0f, Time.timeScale);
+		Steps("click 410 275", "");
+		Assert.Equal("", Shown());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(6, PlayerPrefs.GetInt("pauseMenusteer"));
+		Steps("esc", "click 450 536", "click 310 195", "click 410 315", "");
+		Assert.True(Program.menu.IsActive());
+		Assert.Equal(0, PlayerPrefs.GetInt("pauseMenusteer"));
+	}
+
+	[Fact]
 	public void FinishingTheLastLapShowsTheRaceResult()
 	{
 		PlayerPrefs.SetInt("Bike unlock count", 4);
@@ -127,6 +143,18 @@ public class pauseMenuTests
 	}
 
 	[Fact]
+	public void LeavingTheRaceOverScreenRecordsTheHighScore()
+	{
+		Steps("checkpoint", "checkpoint", "finish", "finish", "finish", "click 450 400");
+		Assert.Equal(2200, PlayerPrefs.GetInt("Player Score"));
+		Program.Load();
+		Steps("checkpoint", "finish", "finish", "finish");
+		Assert.Contains("HIGH SCORE  2200", Shown());
+		Assert.DoesNotContain("YOU GOT A HIGH SCORE!", Shown());
+		Assert.Equal(4300, PlayerPrefs.GetInt("Player XP"));
+	}
+
+	[Fact]
 	public void DeathEndsTheGameAfterDeathTimeOfRunningTime()
 	{
 		PlayerPrefs.SetInt("Player XP", 50);
@@ -141,6 +169,7 @@ public class pauseMenuTests
 		Assert.Contains("SCORE  100", shown);
 		Assert.Contains("HIGH SCORE  0", shown);
 		Assert.Contains("EXPERIENCE  150", shown);
+		Assert.Equal(150, PlayerPrefs.GetInt("Player XP"));
 		Assert.Contains("[main menu]", shown);
 		Assert.Contains("[restart]", shown);
 	}
