@@ -138,7 +138,10 @@ public class pauseMenu : MonoBehaviour
 		if (playerCar == null)
 		{
 			playerCar = GameObject.FindWithTag("player");
-			carp = (playerCar.GetComponentInChildren(typeof(playerCheckpoints)) as playerCheckpoints);
+			if ((bool)playerCar)
+			{
+				carp = (playerCar.GetComponentInChildren(typeof(playerCheckpoints)) as playerCheckpoints);
+			}
 		}
 		else if ((bool)carp && !displayRaceOVer && lapCount == carp.GetLap() - 1)
 		{
@@ -393,8 +396,8 @@ public class pauseMenu : MonoBehaviour
 			}
 			if (carp.posi == 1)
 			{
-				// A first-place finish stores the next scene index as the unlocked level.
-				PlayerPrefs.SetInt("Level unlock", Application.loadedLevel + 1);
+				// A first-place finish raises the unlocked level to the next scene index, never lowers it.
+				PlayerPrefs.SetInt("Level unlock", Math.Max(PlayerPrefs.GetInt("Level unlock"), Application.loadedLevel + 1));
 				GUI.Label(levelUnlockNotificationTextRect, "YOU UNLOCKED A NEW LEVEL!");
 			}
 		}

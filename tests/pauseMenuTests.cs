@@ -39,6 +39,8 @@ public class pauseMenuTests
 	[Fact]
 	public void PauseKeyOpensTheMenuOnceAndClosesIt()
 	{
+		// No player car in the scene yet: the pause key works all the same.
+		Program.player.gameObject.tag = "Untagged";
 		Program.Step("esc");
 		Assert.True(Program.menu.IsActive());
 		Assert.Equal(0f, Time.timeScale);
@@ -131,6 +133,10 @@ public class pauseMenuTests
 		Assert.Contains("[main menu]", shown);
 		Assert.Equal(2200, PlayerPrefs.GetInt("Player XP"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Level unlock"));
+		PlayerPrefs.SetInt("Level unlock", 5);
+		Program.Load();
+		Steps("finish", "finish", "finish");
+		Assert.Equal(5, PlayerPrefs.GetInt("Level unlock"));
 	}
 
 	[Fact]
