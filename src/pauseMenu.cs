@@ -118,7 +118,7 @@ public class pauseMenu : MonoBehaviour
 	/// </summary>
 	public void InitializeScreenMatrix()
 	{
-		actualHorizontal = (float)Screen.width;
+		actualHorizontal = Screen.width;
 		guiRatio = actualHorizontal / nativeVertical;
 		GUIsF = new Vector3(guiRatio, guiRatio, 1f);
 	}
@@ -188,14 +188,13 @@ public class pauseMenu : MonoBehaviour
 
 	public void OnGUI()
 	{
-		bool shown = true;
 		GUI.skin = s1;
-		if (display == shown)
+		if (display)
 		{
 			GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), blackTexture);
 			// Shifts the origin to 140 scaled units left of screen centre, which is why button
 			// rects use negative x values.
-			GUI.matrix = Matrix4x4.TRS(new Vector3((float)(Screen.width / 2) - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
+			GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width / 2 - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
 			// showAdsOnPause makes sure the ad is requested only once per pause; Resume clears it
 			// for the next pause.
 			if (!showAdsOnPause)
@@ -209,8 +208,6 @@ public class pauseMenu : MonoBehaviour
 				loadLevel = 0;
 				Globals.hideAds();
 			}
-			Rect screenRect = restartGameTexture.GetScreenRect();
-			screenRect.y = (float)Screen.height - screenRect.y - screenRect.height;
 			if (GUI.Button(new Rect(21f, 300f, 200f, 200f), restartGameTexture.texture))
 			{
 				staticscript.goStatic = false;
@@ -218,8 +215,6 @@ public class pauseMenu : MonoBehaviour
 				loadLevel = Application.loadedLevel;
 				Globals.hideAds();
 			}
-			Rect screenRect2 = resumeGameTexture.GetScreenRect();
-			screenRect2.y = (float)Screen.height - screenRect2.y - screenRect2.height;
 			if (GUI.Button(new Rect(242f, 300f, 200f, 200f), resumeGameTexture.texture))
 			{
 				showAdsOnPause = false;
@@ -282,7 +277,7 @@ public class pauseMenu : MonoBehaviour
 	{
 		Time.timeScale = 0f;
 		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), blackTexture);
-		GUI.matrix = Matrix4x4.TRS(new Vector3((float)(Screen.width / 2) - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
+		GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width / 2 - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
 		GUI.Label(new Rect(-300f, 120f, 200f, 80f), "GAME OVER");
 		GameObject gameObject = GameObject.FindWithTag("level control");
 		if ((bool)gameObject)
@@ -304,8 +299,6 @@ public class pauseMenu : MonoBehaviour
 			loadLevel = 0;
 			Globals.hideAds();
 		}
-		Rect screenRect = restartGameTexture.GetScreenRect();
-		screenRect.y = (float)Screen.height - screenRect.y - screenRect.height;
 		if (GUI.Button(new Rect(242f, 300f, 200f, 200f), restartGameTexture.texture))
 		{
 			Time.timeScale = 1f;
@@ -358,7 +351,7 @@ public class pauseMenu : MonoBehaviour
 	{
 		Time.timeScale = 0f;
 		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), blackTexture);
-		GUI.matrix = Matrix4x4.TRS(new Vector3((float)(Screen.width / 2) - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
+		GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width / 2 - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
 		GUI.Label(new Rect(-300f, 120f, 200f, 80f), "Race Finished");
 		GameObject gameObject = GameObject.FindWithTag("level control");
 		if ((bool)gameObject)

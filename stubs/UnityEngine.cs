@@ -47,12 +47,6 @@ namespace UnityEngine
 	public class GUITexture : Component
 	{
 		public Texture texture;
-
-		// The stand-in places no texture on screen, so its rect is empty.
-		public Rect GetScreenRect()
-		{
-			return new Rect(0f, 0f, 0f, 0f);
-		}
 	}
 
 	public class GUISkin : Object
