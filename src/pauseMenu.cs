@@ -75,9 +75,9 @@ public class pauseMenu : MonoBehaviour
 
 	private int loadLevel = -1;
 
-	private float nativeVertical = 960f;
+	private float nativeWidth = 960f;
 
-	private float nativeHorizontal = 640f;
+	private float nativeHeight = 640f;
 
 	private float actualHorizontal;
 
@@ -104,12 +104,7 @@ public class pauseMenu : MonoBehaviour
 	/// </summary>
 	public void initScreenMatrix()
 	{
-		float num = 960f;
-		float num2 = 640f;
-		float num3 = (float)Screen.width / num;
-		float num4 = (float)Screen.height / num2;
-		Vector3 s = new Vector3(num3, num4, 1f);
-		screenMatrix = Matrix4x4.Scale(s);
+		screenMatrix = Matrix4x4.Scale(new Vector3(Screen.width / nativeWidth, Screen.height / nativeHeight, 1f));
 	}
 
 	/// <summary>
@@ -119,7 +114,7 @@ public class pauseMenu : MonoBehaviour
 	public void InitializeScreenMatrix()
 	{
 		actualHorizontal = Screen.width;
-		guiRatio = actualHorizontal / nativeVertical;
+		guiRatio = actualHorizontal / nativeWidth;
 		GUIsF = new Vector3(guiRatio, guiRatio, 1f);
 	}
 
