@@ -274,10 +274,10 @@ public class pauseMenu : MonoBehaviour
 		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), blackTexture);
 		GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width / 2 - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
 		GUI.Label(new Rect(-300f, 120f, 200f, 80f), "GAME OVER");
-		GameObject gameObject = GameObject.FindWithTag("level control");
-		if ((bool)gameObject)
+		GameObject levelControl = GameObject.FindWithTag("level control");
+		if ((bool)levelControl)
 		{
-			int playerScore = (gameObject.GetComponent(typeof(ranking)) as ranking).GetPlayerScore();
+			int playerScore = (levelControl.GetComponent(typeof(ranking)) as ranking).GetPlayerScore();
 			// The first pass after OnGameOver saves the new experience total that it shows.
 			int iNewExperience = m_iPreviousExperience + playerScore;
 			if (m_bUpdateStatistics)
@@ -306,34 +306,34 @@ public class pauseMenu : MonoBehaviour
 	public void onRaceOver()
 	{
 		displayRaceOVer = true;
-		GameObject gameObject = GameObject.FindWithTag("level control");
-		if ((bool)gameObject)
+		GameObject levelControl = GameObject.FindWithTag("level control");
+		if ((bool)levelControl)
 		{
-			int num = 0;
+			int placePoints = 0;
 			if (1 == carp.posi)
 			{
-				num = firstPlacePoints;
+				placePoints = firstPlacePoints;
 			}
 			else if (2 == carp.posi)
 			{
-				num = secondPlacePoints;
+				placePoints = secondPlacePoints;
 			}
-			int playerScore = (gameObject.GetComponent(typeof(ranking)) as ranking).GetPlayerScore();
+			int playerScore = (levelControl.GetComponent(typeof(ranking)) as ranking).GetPlayerScore();
 			// Placing points go only to first and second place; any other position adds 0.
-			int num2 = playerScore + num;
-			int num3 = m_iPreviousExperience + num2;
-			int @int = PlayerPrefs.GetInt("Player Score");
-			if (num2 > @int)
+			int raceScore = playerScore + placePoints;
+			int iNewExperience = m_iPreviousExperience + raceScore;
+			int highScore = PlayerPrefs.GetInt("Player Score");
+			if (raceScore > highScore)
 			{
-				PlayerPrefs.SetInt("Player Score", num2);
+				PlayerPrefs.SetInt("Player Score", raceScore);
 			}
-			PlayerPrefs.SetInt("Player XP", num3);
-			int int2 = PlayerPrefs.GetInt("Bike unlock count");
+			PlayerPrefs.SetInt("Player XP", iNewExperience);
+			int bikeUnlockCount = PlayerPrefs.GetInt("Bike unlock count");
 			// Bike thresholds start at index 3. A bike counts as newly unlocked only if the
 			// previous experience was below its threshold and the new total reaches it.
-			for (int i = 3; i <= int2; i++)
+			for (int i = 3; i <= bikeUnlockCount; i++)
 			{
-				if (m_iPreviousExperience >= PlayerPrefs.GetInt("Bike unlock XP " + i) || num3 < PlayerPrefs.GetInt("Bike unlock XP " + i))
+				if (m_iPreviousExperience >= PlayerPrefs.GetInt("Bike unlock XP " + i) || iNewExperience < PlayerPrefs.GetInt("Bike unlock XP " + i))
 				{
 					continue;
 				}
@@ -348,33 +348,33 @@ public class pauseMenu : MonoBehaviour
 		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), blackTexture);
 		GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width / 2 - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
 		GUI.Label(new Rect(-300f, 120f, 200f, 80f), "Race Finished");
-		GameObject gameObject = GameObject.FindWithTag("level control");
-		if ((bool)gameObject)
+		GameObject levelControl = GameObject.FindWithTag("level control");
+		if ((bool)levelControl)
 		{
-			int num = 0;
+			int placePoints = 0;
 			if (1 == carp.posi)
 			{
-				num = firstPlacePoints;
+				placePoints = firstPlacePoints;
 			}
 			else if (2 == carp.posi)
 			{
-				num = secondPlacePoints;
+				placePoints = secondPlacePoints;
 			}
-			int playerScore = (gameObject.GetComponent(typeof(ranking)) as ranking).GetPlayerScore();
+			int playerScore = (levelControl.GetComponent(typeof(ranking)) as ranking).GetPlayerScore();
 			// This runs on every OnGUI pass, and each pass writes the same total. The total is
 			// built from m_iPreviousExperience, which is read once in Awake, so repeated passes do
 			// not add the experience twice.
-			int iNewExperience = m_iPreviousExperience + (playerScore + num);
-			int @int = PlayerPrefs.GetInt("Player Score");
-			GUI.Label(scoreTextRect, string.Concat("SCORE  ", playerScore + num));
+			int iNewExperience = m_iPreviousExperience + (playerScore + placePoints);
+			int highScore = PlayerPrefs.GetInt("Player Score");
+			GUI.Label(scoreTextRect, string.Concat("SCORE  ", playerScore + placePoints));
 			GUI.Label(highScoreTextRect, string.Concat("HIGH SCORE  ", m_iHighScore));
-			if (playerScore + num > @int)
+			if (playerScore + placePoints > highScore)
 			{
 				GUI.Label(highScoreNotificationTextRect, "YOU GOT A HIGH SCORE!");
 			}
 			PlayerPrefs.SetInt("Player XP", iNewExperience);
-			int int2 = PlayerPrefs.GetInt("Bike unlock count");
-			for (int i = 3; i <= int2; i++)
+			int bikeUnlockCount = PlayerPrefs.GetInt("Bike unlock count");
+			for (int i = 3; i <= bikeUnlockCount; i++)
 			{
 				if (m_iPreviousExperience < PlayerPrefs.GetInt("Bike unlock XP " + i) && iNewExperience >= PlayerPrefs.GetInt("Bike unlock XP " + i))
 				{
