@@ -133,12 +133,12 @@ public class pauseMenu : MonoBehaviour
 		if (playerCar == null)
 		{
 			playerCar = GameObject.FindWithTag("player");
-			if ((bool)playerCar)
+			if (playerCar)
 			{
 				carp = (playerCar.GetComponentInChildren(typeof(playerCheckpoints)) as playerCheckpoints);
 			}
 		}
-		else if ((bool)carp && !displayRaceOVer && lapCount == carp.GetLap() - 1)
+		else if (carp && !displayRaceOVer && lapCount == carp.GetLap() - 1)
 		{
 			displayRaceOVer = true;
 			ranking ranking = (ranking)GameObject.FindWithTag("level control").GetComponent(typeof(ranking));
@@ -275,7 +275,7 @@ public class pauseMenu : MonoBehaviour
 		GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width / 2 - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
 		GUI.Label(new Rect(-300f, 120f, 200f, 80f), "GAME OVER");
 		GameObject levelControl = GameObject.FindWithTag("level control");
-		if ((bool)levelControl)
+		if (levelControl)
 		{
 			int playerScore = (levelControl.GetComponent(typeof(ranking)) as ranking).GetPlayerScore();
 			// The first pass after OnGameOver saves the new experience total that it shows.
@@ -307,7 +307,7 @@ public class pauseMenu : MonoBehaviour
 	{
 		displayRaceOVer = true;
 		GameObject levelControl = GameObject.FindWithTag("level control");
-		if ((bool)levelControl)
+		if (levelControl)
 		{
 			int placePoints = 0;
 			if (1 == carp.posi)
@@ -349,7 +349,7 @@ public class pauseMenu : MonoBehaviour
 		GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width / 2 - 140f * GUIsF.x, GUIsF.y, 0f), Quaternion.identity, GUIsF);
 		GUI.Label(new Rect(-300f, 120f, 200f, 80f), "Race Finished");
 		GameObject levelControl = GameObject.FindWithTag("level control");
-		if ((bool)levelControl)
+		if (levelControl)
 		{
 			int placePoints = 0;
 			if (1 == carp.posi)

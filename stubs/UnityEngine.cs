@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		public string name;
 
-		public static explicit operator bool(Object obj)
+		public static implicit operator bool(Object obj)
 		{
 			return obj != null;
 		}
