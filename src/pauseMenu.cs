@@ -161,7 +161,7 @@ public class pauseMenu : MonoBehaviour
 		}
 		if (curDeathTime != 0f)
 		{
-			// Counts down in unscaled steps of Time.deltaTime, which is zero while timeScale is 0,
+			// Counts down in steps of Time.deltaTime, which is zero while timeScale is 0,
 			// so the death timer stalls whenever the pause menu is open. It is clamped to 0 so the
 			// exact-zero test below fires OnGameOver once.
 			curDeathTime = Mathf.Max(curDeathTime - Time.deltaTime, 0f);
